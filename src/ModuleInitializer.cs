@@ -10,6 +10,7 @@ namespace RadCapTools
 		{
 		}
 
+        [ModuleInitializer]
         internal static void Run()
         {
             // Only the first call gets past this guard; the flag is never reset.
@@ -19,5 +20,14 @@ namespace RadCapTools
             }
             _alreadyExecuted = true;
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    // net48 lacks this attribute type; the compiler only needs one declared by this name.
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
