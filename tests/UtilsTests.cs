@@ -21,4 +21,15 @@ public class UtilsTests
 		RCT_Utils.addImportPath("scripts/lib");
 		Assert.Contains(RCT_Utils.DataDirectory+"\\scripts\\lib", ScriptManagerManaged.Instance.Engine.Paths);
 	}
+
+	[Fact]
+	public void ExecuteSubCommandCallsTheNativeFunction()
+	{
+		NativeSubCommands native = new NativeSubCommands { Result = 42 };
+		Assert.Equal(42, RCT_Utils.executeSubCommand(native.Wrapper, 7, 8, 9));
+		native.Result = 5;
+		Assert.Equal(5, RCT_Utils.executeSubCommand(native.Wrapper, 1, 2, 3, 4, 5, 6));
+		Assert.Equal(new uint[] { 7, 8, 9, 0, 1, 0 }, native.Calls[0]);
+		Assert.Equal(new uint[] { 1, 2, 3, 4, 5, 6 }, native.Calls[1]);
+	}
 }
