@@ -82,19 +82,19 @@ namespace RadCapTools
 				ILGenerator il = dm.GetILGenerator(256);
 
 				// Reads the native object pointer held in the wrapper's public pRefTarget field.
-				FieldInfo _fi0 = typeof(RefTargetWrapper).GetField("pRefTarget", BindingFlags.Public|BindingFlags.Instance);
-				il.DeclareLocal(_fi0.FieldType);
+				FieldInfo refTargetField = typeof(RefTargetWrapper).GetField("pRefTarget", BindingFlags.Public|BindingFlags.Instance);
+				il.DeclareLocal(refTargetField.FieldType);
 				il.Emit(OpCodes.Ldarg_0);
-				il.Emit(OpCodes.Ldfld, _fi0);
+				il.Emit(OpCodes.Ldfld, refTargetField);
 				il.Emit(OpCodes.Stloc_0);
 				il.Emit(OpCodes.Ldloc_0);
 
 				il.Emit(OpCodes.Ldarg_1);
 				il.Emit(OpCodes.Ldarg_2);
 				il.Emit(OpCodes.Ldarg_3);
-				il.Emit(OpCodes.Ldarg, (int)4);
-				il.Emit(OpCodes.Ldarg, (int)5);
-				il.Emit(OpCodes.Ldarg, (int)6);
+				il.Emit(OpCodes.Ldarg, 4);
+				il.Emit(OpCodes.Ldarg, 5);
+				il.Emit(OpCodes.Ldarg, 6);
 				il.Emit(OpCodes.Ldloc_0);
 				// The first word of the native object is read as a pointer to its function table.
 				il.Emit(OpCodes.Ldind_I4);
